@@ -8,6 +8,7 @@ public class FPSCounter : MonoBehaviour
 
     void Start()
     {
+        StartCoroutine(FPS());
     }
 
     System.Collections.IEnumerator FPS()
