@@ -496,6 +496,7 @@ public class FieldScene : MonoBehaviour {
         SecurityPlayerPrefs.Save();
 
         InitLocalize();
+        InitMotions(false);
     }
 
     public bool IsUIWindowActivated() {
