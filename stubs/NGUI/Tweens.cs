@@ -10,11 +10,6 @@ public abstract class UITweener : MonoBehaviour {
     public float tweenFactor;
     bool bForward = true;
 
-    // a copy (Instantiate) gets its own list, as Unity's would
-    protected void Awake() {
-        onFinished = new List<EventDelegate>(onFinished);
-    }
-
     // unscaled time, as NGUI's
     protected void Update() {
         float d = duration > 0f ? Time.unscaledDeltaTime / duration : 1f;
