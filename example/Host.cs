@@ -96,10 +96,16 @@ public class Host {
                 rs.NewIcon = Obj("Result" + i + "New", r, "SOP");
                 return r;
             });
+            // the rows and result buttons open from (1,0,1), played as the results window opens
+            foreach (var r in Game.ResultList.Concat(new[] { "ResultReturnToMainBtn", "ResultSeeADBtn", "ResultReplayBtn", "ResultShareBtn" }.Select(n => Objs[n]))) {
+                var ts = r.AddComponent<TweenScale>();
+                ts.from = new Vector3(1, 0, 1);
+                ts.duration = 0.3f;
+            }
             Objs["MyMiniDog"].GetComponent<MiniDogFusion>().Game = Game;
             At("MyMiniDog", -60, 200);
             At("dog", 150, 200);
-            At("BG", 480, 320);
+            foreach (var n in new[] { "BG", "StoryBG", "StorySprite_Main", "StorySprite_Sub" }) At(n, 480, 320);
             At("CoinWindow", -380, 280);
             At("GemPanel", -150, 280);
             Idle(Objs["dog"], pd.DogList[0]);

@@ -9,3 +9,5 @@ for (string l; !h.Ended && (l = Console.ReadLine()) != null;) {
     string r = h.Do(l);
     if (r != "") Console.WriteLine(r);
 }
+// Unity writes the settings when the app quits
+PlayerPrefs.Save();

@@ -3075,22 +3075,22 @@ public class GameScript : MonoBehaviour {
 				switch(idx)
 				{
 				case 0:
-					SettingResultSlot(TargetSlot, string.Empty, "Level ", ReachedLevel - 1, SecurityPlayerPrefs.GetInt("djqwjrtmxp",0));
+					SettingResultSlot(TargetSlot, string.Empty, "Level ", ReachedLevel - 1, Mathf.Max(GetBestReachedLevel() - 1, 0));
 					break;
 				case 1:	
-					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [47], string.Empty, (int)Coin, SecurityPlayerPrefs.GetInt("1rpdlarhfem",0));
+					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [47], string.Empty, (int)Coin, SecurityPlayerPrefs.GetInt(DogIdx == 0 ? "1rpdlarhfem" : "1GameGoldLack",0));
 					break;
 				case 2:
 					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [48], string.Empty, ComboMax, SecurityPlayerPrefs.GetInt("djqwjrzhaqh",0));
 					break;
 				case 3:
-					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [49], string.Empty, GhostKill, SecurityPlayerPrefs.GetInt("1rpdlacjcl",0));
+					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [49], string.Empty, GhostKill, SecurityPlayerPrefs.GetInt(DogIdx == 0 ? "1rpdlacjcl" : "1GameGhostLack",0));
 					break;
 				case 4:
-					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [50], string.Empty, GetFoodAmountCount(true), SecurityPlayerPrefs.GetInt("1rpdlaajrrl",0));
+					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [50], string.Empty, GetFoodAmountCount(true), SecurityPlayerPrefs.GetInt(DogIdx == 0 ? "1rpdlaajrrl" : "1GameGoodLack",0));
 					break;
 				case 5:
-					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [51], string.Empty, GetFoodAmountCount(false), SecurityPlayerPrefs.GetInt("1rpdlacusorl",0));
+					SettingResultSlot(TargetSlot, MyGameData.LocaleList [LangCode].LocaleText [51], string.Empty, GetFoodAmountCount(false), SecurityPlayerPrefs.GetInt(DogIdx == 0 ? "1rpdlacusorl" : "1GameBadLack",0));
 					break;
 				case 6:
 					if(!bFirstPlayRewarded)

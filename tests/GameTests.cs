@@ -282,17 +282,18 @@ public class GameTests : SceneTest {
     [InlineData(0)]
     [InlineData(1)]
     public void Results_4sAfterDeath_RecordsPerDog_Rows_Gems(int dog) {
-        // bests of both dogs: coins 10, ghosts 1, level 2
+        // the dog's bests: coins 10, ghosts 1, level 2 (1 cleared); the other dog's would mark the other rows
         string[] mine = { "1rpdlarhfem", "1rpdlacjcl", "djqwjrtmxp" }, other = { "1GameGoldLack", "1GameGhostLack", "StageLack" };
         if (dog == 1) (mine, other) = (other, mine);
-        Game(mine.Concat(other).SelectMany((k, i) => new object[] { k, new[] { 10, 1, 2 }[i % 3] }).Concat(new object[] { "Dog", dog, "djqwjrrhfem", 100 }).ToArray());
+        Game(mine.Concat(other).SelectMany((k, i) => new object[] { k, new[] { 10, 1, 2, 0, 5, 9 }[i] }).Concat(new object[] { "Dog", dog, "djqwjrrhfem", 100 }).ToArray());
         Clear(2);
         Die(3.9f); False(Active("ResultWindow"));
         Do("wait 0.2"); True(Active("ResultWindow"));
-        // 6 coins: no record; 2 ghosts: a record
+        // 6 coins: no record; 2 ghosts and 2 levels cleared: records
         Equal(("6", false, "2", "(+1)", true), (Label("Result1Amount"), Active("Result1New"), Label("Result3Amount"), Label("Result3Record"), Active("Result3New")));
+        Equal(("Level 2", "(+1)", true), (Label("Result0Amount"), Label("Result0Record"), Active("Result0New")));
         Equal(dog == 0 ? "ach13" : "ach19", Sprite("ResultTroppyIcon"));
-        Equal(new[] { 10, 2, 3, 10, 1, 2 }, Prefs(mine.Concat(other).ToArray()));
+        Equal(new[] { 10, 2, 3, 0, 5, 9 }, Prefs(mine.Concat(other).ToArray()));
         Equal(new[] { 106, 2, 6, 1, 10 }, Prefs("djqwjrrhfem", "djqwjrdbfud", "rhfem", "GamePlayCount", "FreeGem"));
         Equal("x10", Label("Result6Amount"));
         Do("wait 1.5"); Equal("10", Label("GemText"));
