@@ -1,6 +1,6 @@
 using UnityEngine;
 
-[RequireComponent(typeof(GUIText))]
+[RequireComponent(typeof(UILabel))]
 public class FPSCounter : MonoBehaviour
 {
     public float frequency = 0.5f;  // The update frequency of the fps

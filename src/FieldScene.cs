@@ -68,7 +68,7 @@ public class FieldScene : MonoBehaviour {
             else if(Application.systemLanguage == SystemLanguage.Japanese) {
                 LangCode = 2;
             }
-            else if(Application.systemLanguage == SystemLanguage.Chinese) {
+            else if(Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional) {
                 LangCode = 3;
             }
             else {

@@ -246,7 +246,7 @@ public class GameScript : MonoBehaviour {
 				LangCode = 1;
 			else if (Application.systemLanguage == SystemLanguage.Japanese)
 				LangCode = 2;
-			else if (Application.systemLanguage == SystemLanguage.Chinese)
+			else if (Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional)
 				LangCode = 3;
 			else
 				LangCode = 0;
@@ -2574,7 +2574,7 @@ public class GameScript : MonoBehaviour {
 			}
 			ProjRigidbody2D.velocity = LastShotDir;
 		}
-		else if (Time.timeScale == 1.0f)
+		else if (Time.timeScale == 1.0f || Time.timeScale == 0.01f)
         {
 			//아무것도 붙지 않은 경우, 도움 체크
             for (int EnemyIndex = 0; EnemyIndex < EnemyDataList.Count; EnemyIndex++)

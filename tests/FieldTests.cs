@@ -193,8 +193,12 @@ public class FieldTests : SceneTest {
     [Fact]
     public void FpsLabelShowsMeasuredRate() {
         Start("Field");
+        var bare = new GameObject("BareCounter"); // an object with only a GUIText: its label comes with the counter
+        bare.AddComponent<GUIText>();
+        bare.AddComponent<FPSCounter>();
         H.Do("wait 1");
         Assert.Equal("60 fps", Label("FPSCounter"));
+        Assert.Equal("60 fps", Label("BareCounter"));
     }
 
     // rules

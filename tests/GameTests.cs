@@ -177,7 +177,7 @@ public class GameTests : SceneTest {
     }
 
     [Fact]
-    public void CloseGhostTapped_Hurt_DiesForCoinsCountedUp() {
+    public void CloseGhostTapped_Hurt_HitInTheSlow_DiesForCoinsCountedUp() {
         Game("ComboChainLv", 10, "ComboChainValue", 10);
         var e = Ghost();
         e.GetTrans().position = new Vector3(DogX + 170, 300, 0);
@@ -185,6 +185,8 @@ public class GameTests : SceneTest {
         int hit = e.HPMax - e.HP;
         InRange(hit, 18, 22);
         True(Shown(hit.ToString()));
+        e.GetTrans().position = new Vector3(DogX + 100, 300, 0);
+        Do("wait 0.02"); Equal(0.01f, Time.timeScale); // near: the helping slow, when a tap is a sure hit
         Do("tap"); Equal(0, e.HP);
         Equal("+4", Label("CoinPlusLabel")); // reward 3, combo bonus 40%
         var seen = new List<string>();

@@ -46,7 +46,8 @@ namespace UnityEngine {
     public class WaitForEndOfFrame { }
 
     public class RequireComponent : Attribute {
-        public RequireComponent(Type type) { }
+        public readonly Type type;
+        public RequireComponent(Type type) { this.type = type; }
     }
 
     public static class Physics2D {

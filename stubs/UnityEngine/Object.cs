@@ -116,8 +116,14 @@ namespace UnityEngine {
 
         public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);
 
-        public T AddComponent<T>() where T : Component, new() {
-            var c = new T { gameObject = this };
+        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+
+        // first the components that its RequireComponent names and the object lacks, as Unity does
+        public Component AddComponent(Type type) {
+            foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (!comps.Any(r.type.IsInstanceOfType)) AddComponent(r.type);
+            var c = (Component)Activator.CreateInstance(type);
+            c.gameObject = this;
             comps.Add(c);
             if (c is MonoBehaviour m) PlayerLoop.Awake(m);
             return c;

@@ -7,7 +7,7 @@ using System.Linq;
 namespace UnityEngine {
     public enum RuntimePlatform { LinuxPlayer, Android, IPhonePlayer, WindowsEditor }
 
-    public enum SystemLanguage { English, Korean, Japanese, Chinese }
+    public enum SystemLanguage { English, Korean, Japanese, Chinese, ChineseSimplified, ChineseTraditional }
 
     public static class Application {
         public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
