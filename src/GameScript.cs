@@ -381,8 +381,8 @@ public class GameScript : MonoBehaviour {
 
 		
 		//Story 갱신
-		int TutorialForceFlag =(int)(SecurityPlayerPrefs.GetInt("xbxh",0));
-		int TutorialStoryFoceSkip = (int)(SecurityPlayerPrefs.GetInt("Story",0));
+		int TutorialForceFlag = SecurityPlayerPrefs.GetInt("xbxh",0);
+		int TutorialStoryFoceSkip = SecurityPlayerPrefs.GetInt("Story",0);
 		if(TutorialStoryFoceSkip > 0)
 		{
 			SetBaseDogAnimation();
@@ -570,7 +570,7 @@ public class GameScript : MonoBehaviour {
 
 	private void HideStoryBG()
 	{
-		int TutorialStoryFoceSkip = (int)(SecurityPlayerPrefs.GetInt ("Story", 0));
+		int TutorialStoryFoceSkip = SecurityPlayerPrefs.GetInt ("Story", 0);
 		if (TutorialStoryFoceSkip > 0) {
 
 			SecurityPlayerPrefs.SetInt ("Story", 0);
@@ -596,7 +596,7 @@ public class GameScript : MonoBehaviour {
 	private void PlayStoryScene()
 	{
 		//스토리 스킵 리워드 주어졌는가 시험
-		int TutorialStoryFoceSkip = (int)(SecurityPlayerPrefs.GetInt("Story",0));
+		int TutorialStoryFoceSkip = SecurityPlayerPrefs.GetInt("Story",0);
 		//스토리 스킵 아이템 없고 튜토리얼 먼저한 경우
 		if(TutorialStoryFoceSkip == 0 && CurrLevelData.Level >= 100 && GetBestReachedLevel() > CurrLevelData.Level)
 		{
@@ -1130,7 +1130,7 @@ public class GameScript : MonoBehaviour {
 	private void SetBGSprite(GameData.LevelData LD)
 	{
 		string SpriteName = string.Empty;
-		switch((int)LD.BGType)
+		switch(LD.BGType)
 		{
 		case 0:
 			SpriteName = "bg_00";
@@ -1490,7 +1490,7 @@ public class GameScript : MonoBehaviour {
 
 	private void CompleteTutorial()
 	{
-		int ForceFlag = (int)(SecurityPlayerPrefs.GetInt("xbxh", 0));
+		int ForceFlag = SecurityPlayerPrefs.GetInt("xbxh", 0);
 		SecurityPlayerPrefs.SetInt("xbxh",1);
 		if(ForceFlag == 0) //튜토리얼 진행 끝 이면 메인 화면 재진입
 		{
@@ -2097,7 +2097,7 @@ public class GameScript : MonoBehaviour {
 
 	public void Eat(Projectile TargetProj)
 	{
-		if((int)CurrGameState >= 4)
+		if(CurrGameState >= GameState.GameState_GameOver)
 			return;
 		if(!TargetProj.bSmash)
 		{
@@ -2131,13 +2131,13 @@ public class GameScript : MonoBehaviour {
 					return;
 				}
 
-				Heal(-100, (int)TargetProj.id);
+				Heal(-100, TargetProj.id);
 			}
 			else
 			{
 				//기록
 				if(TargetProj.id >= 100 && (TargetProj.id - 100) < FoodGoodEated.Count){
-					FoodGoodEated[(int)TargetProj.id - 100] ++;					
+					FoodGoodEated[TargetProj.id - 100] ++;					
 				}
 				SetCombo(Combo + 1, false);
 			}
@@ -2468,7 +2468,7 @@ public class GameScript : MonoBehaviour {
 
     private void Smash()
     {
-		if((int)CurrGameState >= 4)
+		if(CurrGameState >= GameState.GameState_GameOver)
 			return;
 		MyDogAnim.Stop();	
 		MyDogAnim.Play("No");
@@ -2490,7 +2490,7 @@ public class GameScript : MonoBehaviour {
 				{
 					//스매싱으로 파괴됨
 					if(TargetProj.id - 200 < FoodBadSmashed.Count){
-						FoodBadSmashed[(int)TargetProj.id - 200] ++;
+						FoodBadSmashed[TargetProj.id - 200] ++;
 					}
 					
 					SetCombo(Combo + 1, false);
@@ -2855,11 +2855,11 @@ public class GameScript : MonoBehaviour {
 			{
 				SecurityPlayerPrefs.SetInt("1rpdlacjcl",GhostKill);
 			}
-			if((int)GetFoodAmountCount(true) > SecurityPlayerPrefs.GetInt("1rpdlaajrrl",0))
+			if(GetFoodAmountCount(true) > SecurityPlayerPrefs.GetInt("1rpdlaajrrl",0))
 			{
 				SecurityPlayerPrefs.SetInt("1rpdlaajrrl",GetFoodAmountCount(true));
 			}
-			if((int)GetFoodAmountCount(false) > SecurityPlayerPrefs.GetInt("1rpdlacusorl",0))
+			if(GetFoodAmountCount(false) > SecurityPlayerPrefs.GetInt("1rpdlacusorl",0))
 			{
                 SecurityPlayerPrefs.SetInt("1rpdlacusorl",GetFoodAmountCount(false));
             }
@@ -2879,11 +2879,11 @@ public class GameScript : MonoBehaviour {
 			{
 				SecurityPlayerPrefs.SetInt("1GameGhostLack",GhostKill);
 			}
-			if((int)GetFoodAmountCount(true) > SecurityPlayerPrefs.GetInt("1GameGoodLack",0))
+			if(GetFoodAmountCount(true) > SecurityPlayerPrefs.GetInt("1GameGoodLack",0))
 			{
 				SecurityPlayerPrefs.SetInt("1GameGoodLack",GetFoodAmountCount(true));
 			}
-			if((int)GetFoodAmountCount(false) > SecurityPlayerPrefs.GetInt("1GameBadLack",0))
+			if(GetFoodAmountCount(false) > SecurityPlayerPrefs.GetInt("1GameBadLack",0))
 			{
                 SecurityPlayerPrefs.SetInt("1GameBadLack",GetFoodAmountCount(false));
             }
