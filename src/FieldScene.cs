@@ -128,27 +128,27 @@ public class FieldScene : MonoBehaviour {
         Black.SetActive(true);
 
         if(Black != null) {
-            TweenAlpha MyTM = NGUITools.AddMissingComponent<TweenAlpha>(Black);
+            TweenAlpha BlackTA = NGUITools.AddMissingComponent<TweenAlpha>(Black);
 
             if(FadeIn) {
-                MyTM.duration = 0.8f;
-                MyTM.from = 1.0f;
-                MyTM.to = 0.0f;
+                BlackTA.duration = 0.8f;
+                BlackTA.from = 1.0f;
+                BlackTA.to = 0.0f;
             }
             else {
-                MyTM.duration = 0.4f;
-                MyTM.from = 0.0f;
-                MyTM.to = 1.0f;
+                BlackTA.duration = 0.4f;
+                BlackTA.from = 0.0f;
+                BlackTA.to = 1.0f;
             }
 
-            MyTM.ResetToBeginning();
-            MyTM.PlayForward();
+            BlackTA.ResetToBeginning();
+            BlackTA.PlayForward();
 
             if(FadeIn) {
-                MyTM.SetOnFinished(HideBlack);
+                BlackTA.SetOnFinished(HideBlack);
             }
             else {
-                MyTM.onFinished.Clear();
+                BlackTA.onFinished.Clear();
             }
         }
     }

@@ -126,7 +126,7 @@ public class GameScript : MonoBehaviour {
 	private float ComboBonusRate;//UI 표시 없는 콤보 돈계산 시 보너스 비율
 	private bool bCanUseLaw;
 	private bool bUsedLaw;
-	private int bUsedLawLevel;
+	private int UsedLawLevel;
 
 	//코인
 	private float Coin;
@@ -495,7 +495,7 @@ public class GameScript : MonoBehaviour {
 		}
 		SkipBtn.SetActive(false);
 		bUsedLaw = false;
-		bUsedLawLevel = 0;
+		UsedLawLevel = 0;
 
 		SetLevel(GetStartLevel());
 
@@ -2111,7 +2111,7 @@ public class GameScript : MonoBehaviour {
 			
 			if(TargetProj.id >= 200)
 			{
-				if(bCanUseLaw == true && bUsedLaw == false && bUsedLawLevel == 0)//아직 사용하지 않음
+				if(bCanUseLaw == true && bUsedLaw == false && UsedLawLevel == 0)//아직 사용하지 않음
 				{
 					//한번도 사용한적 없는 경우로 한정 
 					Angel.SetActive(false);
@@ -2122,7 +2122,7 @@ public class GameScript : MonoBehaviour {
 					PlaySfx(15, 0.0f, 0.0f, 1.0f, 1.0f);
 				
 					bUsedLaw = true;//사용함
-					bUsedLawLevel = ReachedLevel;
+					UsedLawLevel = ReachedLevel;
 
 					//차감 -1 
 					SecurityPlayerPrefs.SetInt("fkdnqkrtm", SecurityPlayerPrefs.GetInt("fkdnqkrtm", 0) - 1);
@@ -2982,7 +2982,7 @@ public class GameScript : MonoBehaviour {
 
 		if(bUsedLaw == true)
 		{
-			if(bUsedLawLevel > 0){
+			if(UsedLawLevel > 0){
 				SecurityPlayerPrefs.SetInt("djqwjrcjstk", SecurityPlayerPrefs.GetInt("djqwjrcjstk", 0) + 1);
 			}
 		}
