@@ -3431,8 +3431,7 @@ public class GameScript : MonoBehaviour {
 
 	private string GetShareMessage()
 	{
-		string result = "[" + (ReachedLevel - 1).ToString() + " " + GetLocaleText(345) + "] " + GetLocaleText(236);
-		return result;
+		return "[" + (ReachedLevel - 1).ToString() + " " + GetLocaleText(345) + "] " + GetLocaleText(236);
 	}
 
 	public void OnClickShareCommon()

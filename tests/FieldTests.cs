@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The Field scene's jobs (issue 3), through the scene as the host builds it, then the rules they rest on.
+// The Field scene's jobs, through the scene as the host builds it, then the rules they rest on.
 public class FieldTests : SceneTest {
     const string Link = "https://play.google.com/store/apps/details?id=com.dogdog.game&hl=";
 
